@@ -6,9 +6,9 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.SceneManagement;
 
 public class LocalFrete : MonoBehaviour {
-    public Fretes.novosFretes[] fretes;
+    public ViagensOnibus.novasViagens[] fretes;
 
-    private Fretes mFrete;
+    private ViagensOnibus mFrete;
     public GameObject player;
 	public GameObject telaPause;
 	public float intervalo = 5f;
@@ -41,7 +41,7 @@ public class LocalFrete : MonoBehaviour {
 	
 	void Update () {
 		if(!mFrete){
-			mFrete = FindObjectOfType<Fretes>();
+			mFrete = FindObjectOfType<ViagensOnibus>();
 		}
 
 		if (!mDrivetrain) {

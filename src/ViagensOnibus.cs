@@ -73,6 +73,11 @@ public class ViagensOnibus : MonoBehaviour {
 	public Text textInfoRodoviaCidade;
 	public Text textInfoValor;
 	public Text textInfoEmpresa;
+
+	//local do frete
+	public GameObject mPassageiros;
+	public GameObject localCarreta;
+	public GameObject localCarretaBitrem;
 		
 	void Start () {
 
@@ -99,6 +104,14 @@ public class ViagensOnibus : MonoBehaviour {
 		
 	}	
 	
+	public void LocalCarreta(GameObject local){
+		localCarreta = local;
+	}
+
+	public void LocalCarretaBitrem(GameObject local){
+		localCarretaBitrem = local;
+	}
+
 	public void ChamarGuincho(){
 		telaPause.TrocaTela (12);
 	}
@@ -202,6 +215,7 @@ public class ViagensOnibus : MonoBehaviour {
 		previsaoDestino = botoes[1].textDestino.text;
 		previsaoIdEntrega = botoes[1].idDestino;
 		botaoAceitar.interactable = true;
+		previsaoValor = mVal;
 	}
 	public void BotaoTres(){
 		escDestino.text = botoes[2].textDestino.text;
@@ -214,6 +228,7 @@ public class ViagensOnibus : MonoBehaviour {
 		previsaoDestino = botoes[2].textDestino.text;
 		previsaoIdEntrega = botoes[2].idDestino;
 		botaoAceitar.interactable = true;
+		previsaoValor = mVal;
 	}
 	public void BotaoQuatro(){
 		escDestino.text = botoes[3].textDestino.text;
@@ -226,6 +241,7 @@ public class ViagensOnibus : MonoBehaviour {
 		previsaoDestino = botoes[3].textDestino.text;
 		previsaoIdEntrega = botoes[3].idDestino;
 		botaoAceitar.interactable = true;
+		previsaoValor = mVal;
 	}
 	public void BotaoCinco(){
 		escDestino.text = botoes[4].textDestino.text;
@@ -238,6 +254,7 @@ public class ViagensOnibus : MonoBehaviour {
 		previsaoDestino = botoes[4].textDestino.text;
 		previsaoIdEntrega = botoes[4].idDestino;
 		botaoAceitar.interactable = true;
+		previsaoValor = mVal;
 	}
 	public void BotaoSeis(){
 	}

@@ -1,0 +1,5 @@
+public enum FieldOfVision {
+	Sphere,
+	Diamond,
+	Frustum
+}

@@ -1,0 +1,5 @@
+public enum MessageDirection {
+	Self,
+	Ancestors,
+	Children
+}
