@@ -110,7 +110,7 @@ public static class Cenas
 		visao.visibleLayers = 1;
 		visao.blockerLayers = 1 << 9;
 		visao.tagMask = "Alvo";
-		foreach (var (nome, x, z) in new[] { ("Alvo1", 0, -190f), ("Alvo2", 3, -185f), ("Escondido", -3, -188f), ("ForaDaVista", 0, -210f), ("SemTag", 1, -192f) })
+		foreach (var (nome, x, z) in new[] { ("Alvo1", 0, -190f), ("Alvo2", 3, -185f), ("Escondido", -3, -188f), ("ForaDaVista", 15, -195f), ("SemTag", 1, -192f) })
 		{
 			var alvo = Objeto(nome, x, 0, z);
 			alvo.tag = nome == "SemTag" ? "Untagged" : "Alvo";
