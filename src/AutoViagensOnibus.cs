@@ -7,7 +7,7 @@ using UnityEngine;
 public class AutoViagensOnibus : MonoBehaviour {
 	public int status;
 	public int fretesGerados;
-	public ViagensOnibus mViagens;
+	private ViagensOnibus mViagens;
 
 	void Update () {
 		if (!mViagens) {

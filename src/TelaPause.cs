@@ -11,13 +11,12 @@ public class TelaPause : MonoBehaviour {
 	public int estadoTelaSaved;
 	public int estadoTelaEntrega;
 	public float tempoEsperaTelaEntrega;
-	public float tempoTelaSaved = 2f;
 	private float tempoEscondeSaved;
 
 	void Update () {
 		if (estadoTelaSaved == 1) {
 			telaSaved.SetActive(true);
-			tempoEscondeSaved = Time.time + tempoTelaSaved;
+			tempoEscondeSaved = Time.time + 2f;
 			estadoTelaSaved = 0;
 		} else if (telaSaved.activeSelf && tempoEscondeSaved < Time.time) {
 			telaSaved.SetActive(false);
