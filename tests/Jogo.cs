@@ -19,7 +19,6 @@ public abstract class Jogo
 	protected static T Com<T>(string nome) { return Obj(nome).GetComponent<T>(); }
 	protected static void Envia(string nome, string metodo, object valor = null) { Obj(nome).SendMessage(metodo, valor); }
 	protected static bool Ativa(string nome) { return Obj(nome).activeSelf; }
-	protected static string Texto(string nome) { return Com<UnityEngine.UI.Text>(nome).text; }
 
 	protected static void Perto(Vector3 esperado, Vector3 real)
 	{
