@@ -30,7 +30,8 @@ public static class Cenas
 
 	static void Loading()
 	{
-		Ui(Objeto("Loading").AddComponent<Loading>());
+		var loading = Objeto("Loading").AddComponent<Loading>();
+		Ui(loading, loading.transform);
 	}
 
 	static void Cidade()
@@ -53,7 +54,7 @@ public static class Cenas
 		var viagens = Objeto("ViagensOnibus").AddComponent<ViagensOnibus>();
 		viagens.botoes = Enumerable.Range(0, 6).Select(i => new ViagensOnibus.botoesViagens()).ToArray();
 		viagens.viagens = new[] { Viagem(1, "Porto Alegre", "Executivo", 1000), Viagem(2, "Curitiba", "Leito", 1500), Viagem(3, "Florianopolis", "Convencional", 800) };
-		Ui(viagens, "damageCargaObj", "telaNaoPodeTrocar", "botaoPulaAssisteVideo");
+		Ui(viagens, viagens.transform, "", "damageCargaObj", "telaNaoPodeTrocar", "botaoPulaAssisteVideo");
 		viagens.telaNaoPodeTrocar.SetActive(false);
 
 		Objeto("AutoViagensOnibus").AddComponent<AutoViagensOnibus>();
@@ -140,7 +141,7 @@ public static class Cenas
 	{
 		var caminhao = Objeto(nome);
 		foreach (var tipo in new[] { typeof(Drivetrain), typeof(CarDynamics), typeof(FuelTank), typeof(Rigidbody), typeof(VPTelemetry), typeof(z_ChangeInputTeste), typeof(MobileControlDorvenix) })
-			typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(tipo).Invoke(caminhao, null);
+			Adiciona(caminhao, tipo);
 		Objeto("PlayerPosition", 0, 0, 0, caminhao.transform);
 		Objeto("Escapamento", 0, 1, -3, caminhao.transform).AddComponent<nSmokeDorvenix>().exhaust = Objeto("Fumaca", 0, 1, -3, caminhao.transform).AddComponent<ParticleSystem>();
 		return Prefab(caminhao).transform;
@@ -166,6 +167,11 @@ public static class Cenas
 		return objeto;
 	}
 
+	static object Adiciona(GameObject objeto, Type tipo)
+	{
+		return typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(tipo).Invoke(objeto, null);
+	}
+
 	static GameObject Prefab(GameObject objeto)
 	{
 		Engine.Prefab(objeto);
@@ -176,12 +182,7 @@ public static class Cenas
 	/// Gives each null UI reference (Text, Image, Button, RectTransform, and the GameObjects named) an object
 	/// of its own named after the field, as the scene links them; the same inside arrays of serializable items.
 	/// </summary>
-	static void Ui(Component dono, params string[] objetos)
-	{
-		Preenche(dono, dono.transform, "", objetos);
-	}
-
-	static void Preenche(object alvo, Transform pai, string prefixo, string[] objetos)
+	static void Ui(object alvo, Transform pai, string prefixo = "", params string[] objetos)
 	{
 		foreach (var f in alvo.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
@@ -192,11 +193,11 @@ public static class Cenas
 			else if (new[] { typeof(Text), typeof(Image), typeof(Button), typeof(RectTransform) }.Contains(tipo))
 			{
 				var objeto = new GameObject(nome);
-				f.SetValue(alvo, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(tipo).Invoke(objeto, null));
+				f.SetValue(alvo, Adiciona(objeto, tipo));
 				objeto.transform.parent = pai;
 			}
 			else if (tipo.IsArray && tipo.GetElementType().IsDefined(typeof(SerializableAttribute), false) && f.GetValue(alvo) is Array itens)
-				for (int i = 0; i < itens.Length; i++) Preenche(itens.GetValue(i), pai, f.Name + i + ".", objetos);
+				for (int i = 0; i < itens.Length; i++) Ui(itens.GetValue(i), pai, f.Name + i + ".", objetos);
 		}
 	}
 }
