@@ -111,7 +111,7 @@ public static class Program
 		Console.WriteLine(g.name + (g.activeInHierarchy ? " active " : " inactive ") + g.transform.position + " " + g.transform.eulerAngles);
 		foreach (var c in g.GetComponents<Component>())
 		{
-			Console.WriteLine("  " + c.GetType().Name);
+			Console.WriteLine("  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
 			for (var t = c.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var f in t.GetFields(Campos).Where(f => !f.Name.Contains('<')))
 					Console.WriteLine("    " + f.Name + " = " + Texto(f.GetValue(c), 0));
