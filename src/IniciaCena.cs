@@ -182,6 +182,7 @@ public class IniciaCena : MonoBehaviour {
 		qualCarreta = ObscuredPrefs.GetInt("cCarre");
 
 		if (qualCaminhao > 0){
+			if (mCaminhao) Destroy(mCaminhao);
 			mCaminhao = Instantiate(caminhoes[qualCaminhao]).gameObject;
 		}
 
@@ -199,6 +200,7 @@ public class IniciaCena : MonoBehaviour {
 		mCaminhao.transform.eulerAngles = new Vector3 (mCaminhaoRotX, mCaminhaoRotY, mCaminhaoRotZ);
 
 		if (qualCarreta > 0){
+			if (mCarreta) Destroy(mCarreta);
 			mCarreta = Instantiate(carretas[qualCarreta]).gameObject;
 		}
     }

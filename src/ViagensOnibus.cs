@@ -441,9 +441,9 @@ public class ViagensOnibus : MonoBehaviour {
 			
 			FindObjectOfType<Drivetrain> ().GetComponent<CarDynamics>().SetCenterOfMass(null);
 			
-			GameObject obj = FindObjectOfType<ShowGoldenPath> ().gameObject;
+			ShowGoldenPath obj = FindObjectOfType<ShowGoldenPath> ();
 			if (obj) {
-				Destroy (obj);
+				Destroy (obj.gameObject);
 			}
 
 			// The cast applies before the division, so 1005.7 gives 1005 / 10 = 100.

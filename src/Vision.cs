@@ -61,6 +61,8 @@ public class Vision : MonoBehaviour
 	{
 		if (!allFrames)
 		{
+			// OnEnable has already scheduled the timer; this keeps it to one.
+			CancelInvoke("Search");
 			InvokeRepeating("Search", 0f, interval);
 		}
 	}
@@ -171,11 +173,11 @@ public class Vision : MonoBehaviour
 					points[6].z = points[0].z;
 					points[7].z = points[0].z;
 
-					var rotatedMatrix = Matrix4x4.TRS(i.transform.position, i.transform.localRotation, Vector3.one);
+					var rotatedMatrix = Matrix4x4.TRS(i.transform.position, rot, Vector3.one);
 					int c = 0;
 					foreach (var p in points)
 					{
-						var pointAfterRotation = rotatedMatrix.MultiplyVector(p - box.center) + box.center;
+						var pointAfterRotation = rotatedMatrix.MultiplyVector(p - i.transform.position) + i.transform.position;
 
 						var targetPosition = pointAfterRotation;
 						// A point is outside when the segment from it to _centerPoint crosses a
@@ -226,11 +228,12 @@ public class Vision : MonoBehaviour
 				// counts as blocked.
 				if (Physics.Linecast(eyePos, o.position, out ray, blockerLayers) && ray.transform != o)
 				{
-					// Blocked objects join this list whether or not they were tracked before.
+					// Blocked objects join this list; those never tracked leave it again below.
 					objectsNotInSight.Add(o);
 				}
 			}
 			objectsInSightNow.RemoveAll(objectsNotInSight.Contains);
+			objectsNotInSight.RemoveAll(o => !_targetsInSight.Contains(o));
 		}
 
 		if (objectsNotInSight.Count > 0)
@@ -288,9 +291,8 @@ public class Vision : MonoBehaviour
 		var p7 = farPoint + (-me.up * farRectHeight + me.right * farRectWidth) / 2f;
 		var p8 = farPoint + (me.up * farRectHeight + me.right * farRectWidth) / 2f;
 		_centerPoint = (p1 + p2 + p3 + p4 + p5 + p6 + p8 + p7) / 8;
-		// The overlap radius is the length of one side edge, measured from the near-rectangle
-		// center.
-		_radius = Vector3.Distance(p7, p3);
+		// The overlap sphere, centred on the near rectangle, reaches the farthest corner.
+		_radius = new[] { p1, p5, p6, p7, p8 }.Max(p => Vector3.Distance(nearPoint, p));
 		// Two triangles per face cover the six faces of the box.
 		var plane1 = new AlgPlane(p2 - p1, p4 - p1, p1);
 		var plane2 = new AlgPlane(p4 - p3, p2 - p3, p3);

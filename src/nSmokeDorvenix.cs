@@ -11,7 +11,7 @@ public class nSmokeDorvenix : MonoBehaviour {
 	public  Drivetrain controller;
 
 	void Start () {
-		controller = FindObjectOfType(typeof(Drivetrain)) as Drivetrain;
+		if (controller == null) controller = GetComponentInParent<Drivetrain>();
 	}
 
 	void LateUpdate () {

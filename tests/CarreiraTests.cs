@@ -57,6 +57,7 @@ public class CarreiraTests : Jogo
 	[Fact]
 	public void LoadGamePutsTheSavedTruckBackAtTheSavedPose()
 	{
+		PlayerPrefs.SetInt("cCarre", 1);
 		Program.Cena("Cidade");
 		PlayerPrefs.SetInt("cCami", 2);
 		PlayerPrefs.SetFloat("mCaminhaoPosX", 7);
@@ -66,6 +67,8 @@ public class CarreiraTests : Jogo
 		Assert.Equal("Caminhao2(Clone)", novo.name);
 		Perto(new Vector3(7, 0, 0), novo.transform.position);
 		Assert.Equal(45, novo.transform.eulerAngles.y, 3);
+		Assert.Single(Object.FindObjectsOfType<Drivetrain>());
+		Assert.Single(Engine.objects, g => g.name == "Carreta1(Clone)");
 	}
 
 	[Fact]
@@ -229,6 +232,11 @@ public class CarreiraTests : Jogo
 		Assert.Equal("$ 800.00", Viagens().vFinalDinheiro.text);
 		Assert.Equal("80", Viagens().vFinalExp.text);
 		Assert.Equal("0", Viagens().vFreteVideo.text);
+		PlayerPrefs.SetFloat("cVl", 1000);
+		Program.Cena("Cidade");
+		Viagens().mCarretaAtual = Obj("EixoTras");
+		Envia("ViagensOnibus", "BotaoEntregaFrete");
+		Assert.Equal(1800, PlayerPrefs.GetFloat("cDinheiro"));
 	}
 
 	[Fact]

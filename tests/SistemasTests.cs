@@ -61,8 +61,9 @@ public class SistemasTests : Jogo
 	class Relatos : MonoBehaviour
 	{
 		public Dictionary<string, string> ultimo = new Dictionary<string, string>();
+		public int buscas;
 		void TargetInSight(List<Transform> l) { Anota("In", l); }
-		void TargetStillInSight(List<Transform> l) { Anota("Still", l); }
+		void TargetStillInSight(List<Transform> l) { Anota("Still", l); buscas++; }
 		void TargetOutOfSight(List<Transform> l) { Anota("Out", l); }
 		void Anota(string m, List<Transform> l) { ultimo[m] = string.Join(",", l.Select(t => t.name).OrderBy(n => n)); }
 	}
@@ -80,7 +81,7 @@ public class SistemasTests : Jogo
 		visao.farRectCenterOffset = new Vector3(0, 0, 20);
 		visao.farRectWidth = visao.farRectHeight = 30;
 		var relatos = Obj("Visao").AddComponent<Relatos>();
-		Frames(4);
+		Frames(7);
 		return relatos;
 	}
 
@@ -91,8 +92,12 @@ public class SistemasTests : Jogo
 			Assert.Equal(vistos, Visao(forma).ultimo["Still"]);
 		Assert.Equal("Alvo1,Alvo2,Escondido", Visao(FieldOfVision.Frustum, 0).ultimo["Still"]);
 		Com<Vision>("Visao").tagMask = "";
-		Frames(4);
+		Frames(7);
 		Assert.Equal("Alvo1,Alvo2,Escondido,SemTag", Com<Relatos>("Visao").ultimo["Still"]);
+		Com<Vision>("Visao").nearRectWidth = Com<Vision>("Visao").nearRectHeight = 20;
+		Obj("ForaDaVista").transform.position = new Vector3(13, 13, -182);
+		Frames(7);
+		Assert.Equal("ForaDaVista", Com<Relatos>("Visao").ultimo["In"]);
 	}
 
 	[Fact]
@@ -100,11 +105,11 @@ public class SistemasTests : Jogo
 	{
 		var relatos = Visao(FieldOfVision.Diamond, 0);
 		Obj("Alvo2").transform.position = new Vector3(0, 0, -230);
-		Frames(4);
+		Frames(7);
 		Assert.Equal("Alvo2", relatos.ultimo["Out"]);
 		Assert.Equal("Alvo1,Escondido", relatos.ultimo["Still"]);
 		Obj("Alvo2").transform.position = new Vector3(1, 0, -190);
-		Frames(4);
+		Frames(7);
 		Assert.Equal("Alvo2", relatos.ultimo["In"]);
 	}
 
@@ -113,6 +118,9 @@ public class SistemasTests : Jogo
 	{
 		var relatos = Visao(FieldOfVision.Diamond);
 		var visao = Com<Vision>("Visao");
+		relatos.buscas = 0;
+		Frames(30);
+		Assert.InRange(relatos.buscas, 9, 11);
 		visao.enabled = false;
 		relatos.ultimo.Clear();
 		Frames(10);
