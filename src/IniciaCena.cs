@@ -39,15 +39,6 @@ public class IniciaCena : MonoBehaviour {
 		qualCaminhao = ObscuredPrefs.GetInt("cCami");
 		qualCarreta = ObscuredPrefs.GetInt("cCarre");
 
-        // These truck values are read but unused here; placement comes from the markers or scene
-        // points below.
-        float mCaminhaoPosX = ObscuredPrefs.GetFloat("mCaminhaoPosX");
-        float mCaminhaoPosY = ObscuredPrefs.GetFloat("mCaminhaoPosY");
-        float mCaminhaoPosZ = ObscuredPrefs.GetFloat("mCaminhaoPosZ");
-        float mCaminhaoRotX = ObscuredPrefs.GetFloat("mCaminhaoRotX");
-        float mCaminhaoRotY = ObscuredPrefs.GetFloat("mCaminhaoRotY");
-        float mCaminhaoRotZ = ObscuredPrefs.GetFloat("mCaminhaoRotZ");
-
         float cCubPosX = ObscuredPrefs.GetFloat("cCubPosX");
         float cCubPosY = ObscuredPrefs.GetFloat("cCubPosY");
         float cCubPosZ = ObscuredPrefs.GetFloat("cCubPosZ");

@@ -43,9 +43,7 @@ public class InicioGameJustDrive : MonoBehaviour {
             // Unlock flags are stored under keys "c0", "c1", and so on, one per vehicle index.
             vAberto[a] = ObscuredPrefs.GetBool ("c"+a);
         }
-        int pontoAleatorio = 0;
-
-        pontoAleatorio = Random.Range(0, pontosIniciais.Length);
+        int pontoAleatorio = Random.Range(0, pontosIniciais.Length);
 
         // cAtual indexes both veiculos and caminhao, so the arrays must match in length and cover
         // every saved index.
@@ -60,7 +58,7 @@ public class InicioGameJustDrive : MonoBehaviour {
             pontoAleatorio = pontoEntradaCenario;
         }
 
-        mRigidBody = player.gameObject.GetComponent <Rigidbody> ();
+        mRigidBody = player.GetComponent <Rigidbody> ();
         player.transform.position = pontosIniciais[pontoAleatorio].transform.position;
         player.transform.rotation = pontosIniciais[pontoAleatorio].transform.rotation;
 
@@ -83,9 +81,7 @@ public class InicioGameJustDrive : MonoBehaviour {
 	/// </summary>
 	void Reinicia(){
         PlayerPrefs.SetInt("vOutCen", 0);
-        int pontoAleatorio = 0;
-
-		pontoAleatorio = Random.Range (0, pontosIniciais.Length);
+		int pontoAleatorio = Random.Range (0, pontosIniciais.Length);
 
         if (souCaminhao)
         {
@@ -102,7 +98,7 @@ public class InicioGameJustDrive : MonoBehaviour {
 		
         if (souCaminhao)
         {
-            carreta = Instantiate(carretaPrefab[qualCarreta]).gameObject;
+            carreta = Instantiate(carretaPrefab[qualCarreta]);
         }
 
 		

@@ -333,12 +333,11 @@ public class ViagensOnibus : MonoBehaviour {
 
 
 		destinoAtual.text = ObscuredPrefs.GetString("cDesti");
-		int cIC = ObscuredPrefs.GetInt ("cIdCargaVisivel");
 		
 		float mCom = ObscuredPrefs.GetFloat("mComb");
 		FindObjectOfType<FuelTank>()._currentFuel = mCom;
 		
-		GameObject gmap = (GameObject)Instantiate(FindObjectOfType<Mapa>().prefabMapAgent);
+		Instantiate(FindObjectOfType<Mapa>().prefabMapAgent);
 		 
 		SaveGame ();
 	}
@@ -360,7 +359,7 @@ public class ViagensOnibus : MonoBehaviour {
 		float mCom = ObscuredPrefs.GetFloat("mComb");
 		FindObjectOfType<FuelTank>()._currentFuel = mCom;
 		
-		GameObject gmap = (GameObject)Instantiate(FindObjectOfType<Mapa>().prefabMapAgent);
+		Instantiate(FindObjectOfType<Mapa>().prefabMapAgent);
 		Debug.Log ("Passei no SouTruck");
 		SaveGame ();
 	}
@@ -496,8 +495,8 @@ public class ViagensOnibus : MonoBehaviour {
 			vExpPointLevel.text = ep.cExp + "/" + ep.expLevelsPoints [ep.cLevel];
 			vLevel.text = string.Empty+ep.cLevel;
 
-			float mLevelL = (int)ep.cExp;
-			float mLevelP = (int)ep.expLevelsPoints[ep.cLevel];
+			float mLevelL = ep.cExp;
+			float mLevelP = ep.expLevelsPoints[ep.cLevel];
 			float fill = mLevelL / mLevelP;
 			textoBarraExp.text = string.Empty + (int)(fill*100f) + " %";
 			barraExp.localScale = new Vector3 (fill,1f,1f);

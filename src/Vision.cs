@@ -177,9 +177,7 @@ public class Vision : MonoBehaviour
 					int c = 0;
 					foreach (var p in points)
 					{
-						var pointAfterRotation = rotatedMatrix.MultiplyVector(p - i.transform.position) + i.transform.position;
-
-						var targetPosition = pointAfterRotation;
+						var targetPosition = rotatedMatrix.MultiplyVector(p - i.transform.position) + i.transform.position;
 						// A point is outside when the segment from it to _centerPoint crosses a
 						// boundary triangle, so _centerPoint must lie inside the volume.
 						if (vPlanes.Any(plane => { return plane.Cross(targetPosition, _centerPoint - targetPosition); }))
