@@ -174,7 +174,7 @@ public class Vision : MonoBehaviour
 					points[7].z = points[0].z;
 
 					var rotatedMatrix = Matrix4x4.TRS(i.transform.position, rot, Vector3.one);
-					int c = 0;
+					int cornersOutside = 0;
 					foreach (var p in points)
 					{
 						var targetPosition = rotatedMatrix.MultiplyVector(p - i.transform.position) + i.transform.position;
@@ -182,11 +182,11 @@ public class Vision : MonoBehaviour
 						// boundary triangle, so _centerPoint must lie inside the volume.
 						if (vPlanes.Any(plane => { return plane.Cross(targetPosition, _centerPoint - targetPosition); }))
 						{
-							c++;
+							cornersOutside++;
 						}
 					}
 					// The object counts as seen unless all eight corners are outside.
-					if (c < 8)
+					if (cornersOutside < 8)
 					{
 						objectsInSightNow.Add(i.transform);
 					}
@@ -351,42 +351,42 @@ public class Vision : MonoBehaviour
 		var componentRight = me.right * Mathf.Sin((Mathf.Deg2Rad * angleOfVision) / 2);
 		var componentUp = me.up * Mathf.Sin((Mathf.Deg2Rad * angleOfVision) / 2);
 
-		var rightUpDir = (componentForward + componentRight).normalized * distance;
-		var leftUpDir = (componentForward - componentRight).normalized * distance;
-		var rightDownDir = (componentForward + componentUp).normalized * distance;
-		var leftDownDir = (componentForward - componentUp).normalized * distance;
+		var rightDir = (componentForward + componentRight).normalized * distance;
+		var leftDir = (componentForward - componentRight).normalized * distance;
+		var upDir = (componentForward + componentUp).normalized * distance;
+		var downDir = (componentForward - componentUp).normalized * distance;
 
-		var centerUpPoint = eyePos + me.forward.normalized * distance;
-		var upPoint = eyePos + rightUpDir;
-		var downPoint = eyePos + leftUpDir;
-		var rightPoint = eyePos + rightDownDir;
-		var leftPoint = eyePos + leftDownDir;
+		var baseCenterPoint = eyePos + me.forward.normalized * distance;
+		var rightPoint = eyePos + rightDir;
+		var leftPoint = eyePos + leftDir;
+		var upPoint = eyePos + upDir;
+		var downPoint = eyePos + downDir;
 		// The pyramid has its apex at the eye and its base around eye + forward * distance. Its
 		// inside reference point is halfway along that axis.
-		_centerPoint = (eyePos + centerUpPoint) / 2;
+		_centerPoint = (eyePos + baseCenterPoint) / 2;
 		_radius = distance;
 
 
 
 		// The first four triangles are the sides from the eye, and the last four close the base.
-		var pUpRight = new AlgPlane(rightDownDir, rightUpDir, eyePos);
-		var pRightDown = new AlgPlane(rightUpDir, leftDownDir, eyePos);       // (rightUp,leftDown,eye)
-		var pDownLeft = new AlgPlane(leftDownDir, leftUpDir, eyePos);      // (leftDown,leftUp,eye)
-		var pLeftUp = new AlgPlane(leftUpDir, rightDownDir, eyePos);       // (leftUp,rightDown,eye)
+		var pUpRight = new AlgPlane(upDir, rightDir, eyePos);
+		var pRightDown = new AlgPlane(rightDir, downDir, eyePos);
+		var pDownLeft = new AlgPlane(downDir, leftDir, eyePos);
+		var pLeftUp = new AlgPlane(leftDir, upDir, eyePos);
 
-		var pUpUp = new AlgPlane(upPoint - centerUpPoint, rightPoint - centerUpPoint, centerUpPoint);		//up
-		var pRightDownDown = new AlgPlane(leftPoint - centerUpPoint, upPoint - centerUpPoint, centerUpPoint);
-		var pDownLeftLeft = new AlgPlane(downPoint - centerUpPoint, leftPoint - centerUpPoint, centerUpPoint);
-		var pLeftUpRight = new AlgPlane(rightPoint - centerUpPoint, downPoint - centerUpPoint, centerUpPoint);
+		var pBaseUpRight = new AlgPlane(rightPoint - baseCenterPoint, upPoint - baseCenterPoint, baseCenterPoint);
+		var pBaseRightDown = new AlgPlane(downPoint - baseCenterPoint, rightPoint - baseCenterPoint, baseCenterPoint);
+		var pBaseDownLeft = new AlgPlane(leftPoint - baseCenterPoint, downPoint - baseCenterPoint, baseCenterPoint);
+		var pBaseLeftUp = new AlgPlane(upPoint - baseCenterPoint, leftPoint - baseCenterPoint, baseCenterPoint);
 		var vPlanes = new List<AlgPlane>();
 		vPlanes.Add(pUpRight);
 		vPlanes.Add(pRightDown);
 		vPlanes.Add(pDownLeft);
 		vPlanes.Add(pLeftUp);
-		vPlanes.Add(pUpUp);
-		vPlanes.Add(pRightDownDown);
-		vPlanes.Add(pDownLeftLeft);
-		vPlanes.Add(pLeftUpRight);
+		vPlanes.Add(pBaseUpRight);
+		vPlanes.Add(pBaseRightDown);
+		vPlanes.Add(pBaseDownLeft);
+		vPlanes.Add(pBaseLeftUp);
 
 
 		if (drawLinesDebug)
@@ -480,16 +480,16 @@ public class AlgPlane
 			var v2 = _point + _lhs;
 			var v = org + dir_not_normalized * t;
 
-			var v0_v1 = v2 - v0;
-			var v0_v2 = v1 - v0;
+			var v0_v2 = v2 - v0;
+			var v0_v1 = v1 - v0;
 			var v0_v = v - v0;
 
-			var dot00 = Vector3.Dot(v0_v1, v0_v1);
-			var dot01 = Vector3.Dot(v0_v1, v0_v2);
-			var dot02 = Vector3.Dot(v0_v1, v0_v);
+			var dot00 = Vector3.Dot(v0_v2, v0_v2);
+			var dot01 = Vector3.Dot(v0_v2, v0_v1);
+			var dot02 = Vector3.Dot(v0_v2, v0_v);
 
-			var dot11 = Vector3.Dot(v0_v2, v0_v2);
-			var dot12 = Vector3.Dot(v0_v2, v0_v);
+			var dot11 = Vector3.Dot(v0_v1, v0_v1);
+			var dot12 = Vector3.Dot(v0_v1, v0_v);
 
 			var d = 1f / (dot00 * dot11 - dot01 * dot01);
 
