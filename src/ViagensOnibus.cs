@@ -175,10 +175,10 @@ public class ViagensOnibus : MonoBehaviour {
 		previsaoCarreta = 0;
 		previsaoValor = 0f;
 		
-		GameObject ff = FindObjectOfType<Drivetrain>().gameObject;
+		GameObject caminhao = FindObjectOfType<Drivetrain>().gameObject;
 		// A scene object named PontoGuincho must exist, or this line throws.
-		ff.transform.position = GameObject.Find("PontoGuincho").transform.position;
-		ff.transform.rotation = GameObject.Find("PontoGuincho").transform.rotation;
+		caminhao.transform.position = GameObject.Find("PontoGuincho").transform.position;
+		caminhao.transform.rotation = GameObject.Find("PontoGuincho").transform.rotation;
 
 		telaPause.SoltaPause ();
 		// Saving after the reset keeps a reload from restoring the towed job.
@@ -446,10 +446,10 @@ public class ViagensOnibus : MonoBehaviour {
 			}
 
 			// The cast applies before the division, so 1005.7 gives 1005 / 10 = 100.
-			int tempoDoFrente = (int)mVal / 10;
+			int expDoFrete = (int)mVal / 10;
 
 			vFrete.text = "$ " + mVal.ToString("0.00");
-			vTotalExp.text = tempoDoFrente + string.Empty;
+			vTotalExp.text = expDoFrete + string.Empty;
 			
 			vDano.text = ((int)(danoAtual * 100f) ) + "%";
 
@@ -458,7 +458,7 @@ public class ViagensOnibus : MonoBehaviour {
 			if(bonusValor == 2){
 				// The bonus is taken before damage is deducted, so damage never reduces it.
 				dinheiroExtra = mVal;
-				expExtra = tempoDoFrente;
+				expExtra = expDoFrete;
 				vFreteVideo.text = vFrete.text;
 				vExpVideo.text = vTotalExp.text;
 			}else{
@@ -467,12 +467,12 @@ public class ViagensOnibus : MonoBehaviour {
 			}
 
 			mVal = mVal - (mVal * danoAtual);			
-			int danoExp = (int)(tempoDoFrente * danoAtual);
+			int danoExp = (int)(expDoFrete * danoAtual);
 			vDanoExp.text = "-" + danoExp;
 			
 			// Truncates the same way as danoExp, so the shown deduction matches the exp actually
 			// lost.
-			int expFinal = tempoDoFrente - (int)(tempoDoFrente * danoAtual);
+			int expFinal = expDoFrete - (int)(expDoFrete * danoAtual);
 			expFinal = expFinal + expEstacionamento + expExtra;
 
 			mVal = mVal + dinheiroExtra;
@@ -495,9 +495,9 @@ public class ViagensOnibus : MonoBehaviour {
 			vExpPointLevel.text = ep.cExp + "/" + ep.expLevelsPoints [ep.cLevel];
 			vLevel.text = string.Empty+ep.cLevel;
 
-			float mLevelL = ep.cExp;
-			float mLevelP = ep.expLevelsPoints[ep.cLevel];
-			float fill = mLevelL / mLevelP;
+			float expAtual = ep.cExp;
+			float expDoNivel = ep.expLevelsPoints[ep.cLevel];
+			float fill = expAtual / expDoNivel;
 			textoBarraExp.text = string.Empty + (int)(fill*100f) + " %";
 			barraExp.localScale = new Vector3 (fill,1f,1f);
 
@@ -572,11 +572,11 @@ public class ViagensOnibus : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A fine costs va money plus a fixed 150 exp.
+	/// A fine costs valor money plus a fixed 150 exp.
 	/// </summary>
-	public void DebitaMulta(float va){
+	public void DebitaMulta(float valor){
 		Controles contr = FindObjectOfType<Controles>();
-		contr.Debita(va);
+		contr.Debita(valor);
 		ExpPoints ep = FindObjectOfType<ExpPoints> ();
 		ep.DebitaPoints (150);
 	}
